@@ -14,6 +14,9 @@ namespace zenretix.Tests
         [DllImport("libc", SetLastError = true)]
         private static extern int chmod(string path, int mode);
 
+        [DllImport("libc", SetLastError = true)]
+        private static extern int open(string path, int flags);
+
         private readonly string dir = Path.Combine(Path.GetTempPath(), "zenretix-" + Guid.NewGuid().ToString("N"));
 
         public 文件目录Tests()
@@ -96,6 +99,46 @@ namespace zenretix.Tests
             Assert.Equal("none", WaitFor(fixedOut));
             Assert.Equal("flag", WaitFor(argOut));
             Assert.False(文件目录.文件_运行(Path.Combine(dir, "missing.sh")));
+        }
+
+        [Fact]
+        public void 关闭句柄()
+        {
+            int fd = open(Make("a.txt"), 0);
+            Assert.True(File.Exists("/proc/self/fd/" + fd));
+
+            文件目录.文件_关闭(new IntPtr(fd));
+
+            Assert.False(File.Exists("/proc/self/fd/" + fd));
+        }
+
+        [Fact]
+        public void 移动_到新目录_覆盖同名()
+        {
+            string src = Path.Combine(dir, "src"), tar = Path.Combine(dir, "new", "tar");
+            Make(Path.Combine("src", "a.txt"), "one");
+            文件目录.文件_移动(src, tar, "a.txt");
+            Assert.Equal("one", File.ReadAllText(Path.Combine(tar, "a.txt")));
+            Assert.False(File.Exists(Path.Combine(src, "a.txt")));
+
+            Make(Path.Combine("src", "a.txt"), "two");
+            文件目录.文件_移动(src, tar, "a.txt");
+            Assert.Equal("two", File.ReadAllText(Path.Combine(tar, "a.txt")));
+        }
+
+        [Fact]
+        public void 复制_文件到达_缺少的不复制()
+        {
+            string src = Path.Combine(dir, "src"), tar = Path.Combine(dir, "tar");
+            Make(Path.Combine("src", "a.txt"), "one");
+            Directory.CreateDirectory(tar);
+
+            文件目录.文件_复制(src, tar, "a.txt");
+            文件目录.文件_复制(src, tar, "b.txt");
+
+            Assert.Equal("one", File.ReadAllText(Path.Combine(src, "a.txt")));
+            Assert.Equal(new[] { Path.Combine(tar, "a.txt") }, Directory.GetFiles(tar));
+            Assert.Equal("one", File.ReadAllText(Path.Combine(tar, "a.txt")));
         }
 
         [Fact]
