@@ -5,16 +5,15 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using Xunit;
-using zenretix;
 
 namespace zenretix.Tests
 {
     public class 文件目录Tests : IDisposable
     {
-        [DllImport("libc", SetLastError = true)]
+        [DllImport("libc")]
         private static extern int chmod(string path, int mode);
 
-        [DllImport("libc", SetLastError = true)]
+        [DllImport("libc")]
         private static extern int open(string path, int flags);
 
         private readonly string dir = Path.Combine(Path.GetTempPath(), "zenretix-" + Guid.NewGuid().ToString("N"));
