@@ -147,9 +147,11 @@ namespace zenretix
                 // Start returns once the process has launched and does not wait for it to exit. On
                 // .NET Framework the default UseShellExecute is true, so a document path opens
                 // with its associated program.
-                System.Diagnostics.Process p = new System.Diagnostics.Process();
-                p.StartInfo.FileName = Path;
-                p.Start();
+                using (System.Diagnostics.Process p = new System.Diagnostics.Process())
+                {
+                    p.StartInfo.FileName = Path;
+                    p.Start();
+                }
                 return true;
             }
             catch (Exception eR)
@@ -171,10 +173,12 @@ namespace zenretix
         {
             try
             {
-                System.Diagnostics.Process p = new System.Diagnostics.Process();
-                p.StartInfo.FileName = Path;
-                p.StartInfo.Arguments = Flag;
-                p.Start();
+                using (System.Diagnostics.Process p = new System.Diagnostics.Process())
+                {
+                    p.StartInfo.FileName = Path;
+                    p.StartInfo.Arguments = Flag;
+                    p.Start();
+                }
                 return true;
             }
             catch (Exception eR)
@@ -312,8 +316,7 @@ namespace zenretix
 
             try
             {
-                // A missing file or any read error returns an empty string. An empty result cannot
-                // be told apart from an empty file.
+                // A missing file returns an empty string. A read error is passed on to the caller.
                 if (File.Exists(Path))
                 {
                     // The encoding is picked per file by FileEncoding.EncodingType.GetType rather
@@ -321,8 +324,10 @@ namespace zenretix
                     str = File.ReadAllText(Path, FileEncoding.EncodingType.GetType(Path));
                 }
             }
-            catch (Exception eR)
+            catch (Exception)
             {
+
+                throw;
             }
             return str;
         }
@@ -342,19 +347,23 @@ namespace zenretix
             try
             {
                 // FileMode.Create truncates an existing file or creates a new one. The parent
-                // folder must already exist. Any failure is swallowed, so the caller gets no
-                // signal that the write did not happen.
-                FileStream aFile = new FileStream(Path, FileMode.Create);
+                // folder must already exist. Any failure is passed on to the caller, and the file
+                // is closed either way.
                 // The writer uses the caller's encoding. Whether a byte order mark is written
                 // depends on that Encoding instance.
-                StreamWriter sw = new StreamWriter(aFile, encoding);
-                sw.Write(str);
-                sw.Flush();
-                sw.Close();
-                aFile.Close();
+                using (FileStream aFile = new FileStream(Path, FileMode.Create))
+                using (StreamWriter sw = new StreamWriter(aFile, encoding))
+                {
+                    sw.Write(str);
+                    sw.Flush();
+                    sw.Close();
+                    aFile.Close();
+                }
             }
-            catch (Exception eR)
+            catch (Exception)
             {
+
+                throw;
             }
         }
 

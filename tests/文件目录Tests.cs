@@ -160,6 +160,7 @@ namespace zenretix.Tests
 
             Assert.Equal("中文 text", 文件目录.文件_文件读入(path));
             Assert.Equal("", 文件目录.文件_文件读入(Path.Combine(dir, "missing.txt")));
+            Assert.Throws<DirectoryNotFoundException>(() => 文件目录.文件_文件写出("x", Path.Combine(dir, "no", "b.txt"), Encoding.UTF8));
         }
 
         [Fact]
