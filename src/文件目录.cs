@@ -14,10 +14,10 @@ namespace zenretix
         public static extern bool CloseHandle(IntPtr handle);
 
         /// <summary>
-        /// 取指文本定目录列表。文本 arr
+        /// 取指定目录列表。文本 arr
         /// </summary>
         /// <param name="path">目录路径。文本 path</param>
-        /// <param name="是否包含子目录">是否包含子目录。逻辑型 sub_directory</param>
+        /// <param name="sub_directory">是否包含子目录。逻辑型 sub_directory</param>
         /// <returns></returns>
 
         public static List<string> 文件_获取目录下的所有文件(string path, bool sub_directory)
@@ -34,9 +34,9 @@ namespace zenretix
                 if (sub_directory)
                 {
                     string[] directories = Directory.GetDirectories(path);
-                    foreach (string path2 in directories)
+                    foreach (string dir in directories)
                     {
-                        array.AddRange(文件_获取目录下的所有文件(path2, sub_directory));
+                        array.AddRange(文件_获取目录下的所有文件(dir, sub_directory));
                     }
                 }
             }
@@ -44,11 +44,11 @@ namespace zenretix
         }
 
         /// <summary>
-        /// 取指文本定目录列表。文本 arr
+        /// 取指定目录列表。文本 arr
         /// </summary>
         /// <param name="path">目录路径。文本 path</param>
         /// <param name="searchPattern">查询格式。指定子要查找的文件规范模式，用于客户限定获取文件是否包含子目录。文本 searchPattern</param>
-        /// <param name="是否包含子目录">是否包含子目录。逻辑型 sub_directory</param>
+        /// <param name="sub_directory">是否包含子目录。逻辑型 sub_directory</param>
         /// <returns></returns>
         public static List<string> 文件_获取目录下的所有文件(string path, string searchPattern, bool sub_directory)
         {
@@ -138,7 +138,7 @@ namespace zenretix
         /// <summary>
         /// 运行文件。逻辑型
         /// </summary>
-        /// <param name="path">运行目录。文本 path</param>
+        /// <param name="Path">运行目录。文本 path</param>
         /// <returns></returns>
         public static bool 文件_运行(string Path)
         {
@@ -166,7 +166,7 @@ namespace zenretix
         /// <summary>
         /// 运行带参文件。逻辑型
         /// </summary>
-        /// <param name="path">运行目录。文本 path</param>
+        /// <param name="Path">运行目录。文本 path</param>
         /// <param name="Flag">参数。文本 Flag</param>
         /// <returns></returns>
         public static bool 文件_运行带参数(string Path, string Flag)
@@ -252,19 +252,19 @@ namespace zenretix
         /// <param name="name"></param>
         public static void 文件_复制(string dirPath, string tarPath, string name)
         {
-            // v turns true only if the folder holds at least one entry and the named file exists.
+            // found turns true only if the folder holds at least one entry and the named file exists.
             // An empty folder counts as "not found" even though the check itself does not depend
             // on the entries.
-            bool v = false;
+            bool found = false;
             string[] files = Directory.GetFileSystemEntries(dirPath);
             foreach (string item in files)
             {
                 if (File.Exists(dirPath + @"\" + name))
                 {
-                    v = true;
+                    found = true;
                 }
             }
-            if (!v)
+            if (!found)
             {
                 Console.WriteLine("目标文件 " + name + " 不存在");
                 return;
@@ -380,7 +380,7 @@ namespace zenretix
         /// 理型_目录_取子目录名。空
         /// </summary>
         /// <param name="path">目录路径。文本 path</param>
-        /// <param name="目录列表">目录列表。文本 GB目录列表</param>
+        /// <param name="GB目录列表">目录列表。文本 GB目录列表</param>
         /// <param name="gb包含路径">取目录时,是否包含路径。逻辑型 gb包含路径</param>
         public static void 目录_获取下所有子目录名(string path, bool gb包含路径, ref string GB目录列表)
         {
@@ -423,8 +423,8 @@ namespace zenretix
             string str = "";
             // Only the immediate subfolders are listed, as full paths, each followed by "\r\n". An
             // empty folder gives an empty string.
-            string[] a1 = Directory.GetDirectories(path);
-            foreach (string item in a1)
+            string[] directories = Directory.GetDirectories(path);
+            foreach (string item in directories)
             {
                 str = str + item + "\r\n";
             }
